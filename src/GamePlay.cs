@@ -72,7 +72,9 @@ public class GamePlay : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        
+        // While not paused (time_chek 0), the time bar counts down.
+        if(time_chek == 0)
+            timeObject.GetComponent<HealthBar>().gameCalculation();
     }
 
 		 public void goatCollidedWithObjectType(GameObject collisionObject)

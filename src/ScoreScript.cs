@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScoreScript : MonoBehaviour
+{
+
+  public int score;
+}
