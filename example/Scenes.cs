@@ -92,7 +92,7 @@ public static class Scenes
     timeBar.AddComponent<HealthBar>().Blinking_Button = blinking;
     var healthBar = Make("HealthBar", lifeAndTime, 2, 0, 0);
     healthBar.AddComponent<HealthBarManager>().HealthBar = healthBar;
-    var scoreText = Make("ScoreText", gui, 0, 2, 10);
+    var scoreText = Make("ScoreText", gui, 3, 1, 10);
     scoreText.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
     scoreText.AddComponent<TextMesh>();
     scoreText.AddComponent<Renderer>().enabled = false;

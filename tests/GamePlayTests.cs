@@ -154,8 +154,8 @@ public class GamePlayTests : Play
     Run("wait 0.5");
     Assert.Equal(0.4f, popup.transform.localScale.x, 3);
     Run("wait 0.6");
-    Assert.Equal(1003f, popup.transform.position.y, 3);
-    Assert.InRange(popup.transform.position.x, 0.1f, 0.9f);
+    Assert.Equal(1002f, popup.transform.position.y, 3);
+    Assert.InRange(popup.transform.position.x, 3.1f, 3.9f);
     Assert.Equal(0f, popup.GetComponent<Renderer>().material.color.a);
     Run("wait 1");
     Assert.Null(Find("ScoreText(Clone)"));
