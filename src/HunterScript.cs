@@ -20,8 +20,7 @@ public class HunterScript : MonoBehaviour
 
   /// <summary>
   /// While Hunter_Bool holds, each pass waits 4 s and then kills the gorilla unless a snake hit set
-  /// Hunter_Collision_Chek. Animation_Playing makes the kill run once even with several loops
-  /// running.
+  /// Hunter_Collision_Chek. Animation_Playing makes the kill run once while the loop goes on.
   /// </summary>
   IEnumerator Hunter_Attack()
   {
@@ -101,7 +100,7 @@ public class HunterScript : MonoBehaviour
       {
         for (int i = 0; i < hitColliders.Length; i++)
         {
-          float sqrDistToCenter = Vector3.Distance(hitColliders[0].gameObject.transform.position, gameObject.transform.position);
+          float sqrDistToCenter = Vector3.Distance(hitColliders[i].gameObject.transform.position, gameObject.transform.position);
           Debug.Log("dis_hunter" + sqrDistToCenter);
 
 
@@ -109,10 +108,14 @@ public class HunterScript : MonoBehaviour
           if (sqrDistToCenter < 11f)
           {
             Debug.Log("Near");
-            Hunter_Bool = true;
+            // One attack loop at a time, started by name so that "Far" can stop it.
+            if (!Hunter_Bool)
+            {
+              Hunter_Bool = true;
+              StartCoroutine("Hunter_Attack");
+            }
             gameObject.transform.LookAt(Gorrila_Object.transform);
 
-            StartCoroutine(Hunter_Attack());
 
 
 

@@ -90,7 +90,18 @@ namespace UnityEngine
     /// </summary>
     public void StartCoroutine(IEnumerator routine)
     {
-      var running = new Host.Routine { owner = this, steps = routine };
+      StartCoroutine(routine, null);
+    }
+
+    public void StartCoroutine(string methodName)
+    {
+      var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+      StartCoroutine((IEnumerator)method.Invoke(this, null), methodName);
+    }
+
+    void StartCoroutine(IEnumerator routine, string methodName)
+    {
+      var running = new Host.Routine { owner = this, steps = routine, method = methodName };
       if (Host.Step(running))
       {
         Host.routines.Add(running);
@@ -98,10 +109,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// As in Unity, only a coroutine started by its name stops here; the game starts none that way.
+    /// As in Unity, only the coroutines of this script started by that name stop here.
     /// </summary>
     public void StopCoroutine(string methodName)
     {
+      Host.routines.RemoveAll(r => r.owner == this && r.method == methodName);
     }
   }
 
@@ -306,6 +318,7 @@ namespace UnityEngine
     {
       public MonoBehaviour owner;
       public IEnumerator steps;
+      public string method;
       public int frame;
       public double until;
     }

@@ -209,12 +209,13 @@ public class GamePlayTests : Play
   public void TheHunterShootsAGorillaThatComesNear()
   {
     Program.Start("GamePlay");
-    Run("place Gorilla 60 0 112", "wait 0.02");
+    Run("place Gorilla 60 0 112", "wait 2", "place Gorilla 60 0 107", "wait 1", "place Gorilla 60 0 112", "wait 0.02");
     Assert.True(Find("Hunter").transform.forward.z < -0.99f);
     Run("wait 3.9");
     Assert.NotEqual("death", Anim("GorrilaObject"));
     Run("wait 0.2");
     Assert.Equal("death", Anim("GorrilaObject"));
+    Assert.Single(Printed.Split('\n'), line => line == "8Seconds");
     Assert.Equal("shot", Sound("Hunter"));
     Assert.NotNull(Find("Blood(Clone)"));
     Assert.Equal("Run", Anim("Hunter"));
