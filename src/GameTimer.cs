@@ -21,7 +21,7 @@ public class GameTimer: MonoBehaviour
 				public Texture2D texture_gameplay_timerbar_back;
 				
 				
-				public GameTimer()
+				void Awake()
 				{
 						texture_gameplay_timebar_clock = (Texture2D) Resources.Load("GamePlay/timebar_clock", typeof(Texture2D));
 						texture_gameplay_timebar = (Texture2D) Resources.Load("GamePlay/timebar", typeof(Texture2D));
@@ -31,7 +31,7 @@ public class GameTimer: MonoBehaviour
 								Utils.getX(525) , 
 								Utils.getY(25) , 
 								Utils.getX(texture_gameplay_timebar.width), 
-								Utils.getX(texture_gameplay_timebar.height)					
+								Utils.getY(texture_gameplay_timebar.height)					
 						);
 				}
 

@@ -3,8 +3,10 @@
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -171,10 +173,15 @@ namespace UnityEngine
   public static class Resources
   {
     /// <summary>
-    /// Loads Resources/path.png from beside the program, its size read from the PNG header.
+    /// Loads Resources/path.png from beside the program, its size read from the PNG header. As in
+    /// Unity, not from a script's constructor.
     /// </summary>
     public static Object Load(string path, Type systemTypeInstance)
     {
+      if (new StackTrace().GetFrames().Any(f => f.GetMethod() is ConstructorInfo c && c.DeclaringType.IsSubclassOf(typeof(MonoBehaviour))))
+      {
+        throw new InvalidOperationException("Resources.Load is not allowed in a MonoBehaviour constructor: call it from Awake or Start");
+      }
       var png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png"));
       return new Texture2D
       {
