@@ -31,10 +31,10 @@ public class GameOverScript : MonoBehaviour
 			removeads.SetActive(false);
 		}
 
-		if(PlayerPrefs.GetString("GameOver") != "Crash" || PlayerPrefs.GetString("GameOver") != "over" || 
+		if(PlayerPrefs.GetString("GameOver") != "Crash" && PlayerPrefs.GetString("GameOver") != "over" && 
 		   PlayerPrefs.GetString("GameOver") != "TimeUp"){ 
 		// The saved "gameCount" wins over the static value, so the count carries across app
-		// restarts. Each visit adds one.
+		// restarts. Each visit that is not a failure adds one.
 		GameConstants.gamePlayCount = PlayerPrefs.GetInt("gameCount", GameConstants.gamePlayCount);
 					GameConstants.gamePlayCount = GameConstants.gamePlayCount+1;
 					PlayerPrefs.SetInt("gameCount", GameConstants.gamePlayCount);
@@ -219,7 +219,7 @@ public class GameOverScript : MonoBehaviour
 						
 						mainMenuButton.SetActive(true);
 						restartButton.SetActive(true);
-						nextButton.SetActive(true);
+						nextButton.SetActive(PlayerPrefs.GetInt("Level") != 10);
 						
 						AGameUtils.rateUsLink();
 						// This flag stops the prompt check in Start from showing the dialog again.
@@ -236,7 +236,7 @@ public class GameOverScript : MonoBehaviour
 						
 						mainMenuButton.SetActive(true);
 						restartButton.SetActive(true);
-						nextButton.SetActive(true);
+						nextButton.SetActive(PlayerPrefs.GetInt("Level") != 10);
 						
 						dialog.SetActive(false);
 						

@@ -89,10 +89,7 @@ public class GameOverTests : Play
     Assert.False(Active("nextButton"));
     Run("tap dialogFeedBackButton");
     Assert.False(Active("dialog"));
-    Assert.True(Active("nextButton"));
-    Run("tap nextButton");
-    Assert.Equal("Game Over", Host.Scene);
-    Assert.Equal(10, PlayerPrefs.GetInt("Level"));
+    Assert.False(Active("nextButton"));
     PlayerPrefs.SetInt("gameCount", 2);
     Program.Start("Game Over");
     Run("tap dialogNoButton");
