@@ -95,8 +95,7 @@ namespace UnityEngine
 
     public void StartCoroutine(string methodName)
     {
-      var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-      StartCoroutine((IEnumerator)method.Invoke(this, null), methodName);
+      StartCoroutine((IEnumerator)Host.Call(this, methodName), methodName);
     }
 
     void StartCoroutine(IEnumerator routine, string methodName)
@@ -467,10 +466,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Calls a message on a script by reflection, private ones too. An exception is printed and the
-    /// frame goes on, as Unity logs it.
+    /// Calls a message on a script by reflection, private ones too, and returns what it returns. An
+    /// exception is printed and the frame goes on, as Unity logs it.
     /// </summary>
-    internal static void Call(Component script, string message, params object[] args)
+    internal static object Call(Component script, string message, params object[] args)
     {
       var key = (script.GetType(), message);
       if (!messages.TryGetValue(key, out var method))
@@ -479,11 +478,12 @@ namespace UnityEngine
       }
       try
       {
-        method?.Invoke(script, args.Length == 0 ? null : args);
+        return method?.Invoke(script, args.Length == 0 ? null : args);
       }
       catch (Exception e)
       {
         Report(e is TargetInvocationException ? e.InnerException : e);
+        return null;
       }
     }
 
