@@ -83,10 +83,9 @@ public class Gorrila : MonoBehaviour
     {
       for (int i = 0; i < hitColliders.Length; i++)
       {
-        // Vector3.Distance is the plain distance, not the squared one, so 4f means four units.
-        float sqrDistToCenter = Vector3.Distance(hitColliders[i].gameObject.transform.position, GorrilaObject.transform.position);
+        float distToCenter = Vector3.Distance(hitColliders[i].gameObject.transform.position, GorrilaObject.transform.position);
 
-        if (sqrDistToCenter < 4f)
+        if (distToCenter < 4f)
         {
           // The ramp further down raises timeScale by 0.03 per frame: from 0.8, 0.8 + 7 * 0.03 =
           // 1.01 is clamped to 1 on the seventh frame.
@@ -280,9 +279,9 @@ public class Gorrila : MonoBehaviour
   /// </summary>
   public bool CheckRaycasting()
   {
-    Vector3 lhs = new Vector3(transform.position.x, transform.position.y + 2f, transform.position.z);
-    Debug.DrawRay(lhs, transform.forward * 6, Color.red);
-    if (Physics.Raycast(lhs, transform.TransformDirection(Vector3.forward), out hit, 6))
+    Vector3 rayOrigin = new Vector3(transform.position.x, transform.position.y + 2f, transform.position.z);
+    Debug.DrawRay(rayOrigin, transform.forward * 6, Color.red);
+    if (Physics.Raycast(rayOrigin, transform.TransformDirection(Vector3.forward), out hit, 6))
     {
       if (hit.transform.tag == "Hurdle" || hit.transform.tag == "Enemy")
       {
@@ -306,12 +305,12 @@ public class Gorrila : MonoBehaviour
   /// </summary>
   public bool RayCastWater_Colision()
   {
-    Vector3 lhs = new Vector3(transform.position.x, transform.position.y - .45f, transform.position.z);
+    Vector3 rayOrigin = new Vector3(transform.position.x, transform.position.y - .45f, transform.position.z);
 
-    if (Physics.Raycast(lhs, transform.TransformDirection(Vector3.down), out hit, 2.5f))
+    if (Physics.Raycast(rayOrigin, transform.TransformDirection(Vector3.down), out hit, 2.5f))
     {
       Debug.Log("ray hit object:" + hit.transform.name);
-      Debug.DrawRay(lhs, transform.up * -2, Color.green);
+      Debug.DrawRay(rayOrigin, transform.up * -2, Color.green);
 
       if (hit.transform.tag == "death")
       {

@@ -4,11 +4,11 @@ public class GorrilaAnimationSwitcher : MonoBehaviour {
 
   public AnimationClip[] RandomAnimationNames ;  //Array of animate names.
 
-  Gorrila goatScript;
+  Gorrila gorrilaScript;
 
   void Start() {
 
-    goatScript = transform.GetComponent<Gorrila>();
+    gorrilaScript = transform.GetComponent<Gorrila>();
   }
 
   // Will be fired by the Animation Component once an animation is completed

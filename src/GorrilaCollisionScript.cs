@@ -8,7 +8,7 @@ public class GorrilaCollisionScript : MonoBehaviour
   public GameObject scoreObject;
   private GameObject lastHitObject;
 
-  Gorrila goatScript;
+  Gorrila gorrilaScript;
   public static int col_chek = 0;
   public GameObject blood;
   public Camera cam1, cam2;
@@ -25,7 +25,7 @@ public class GorrilaCollisionScript : MonoBehaviour
   void Start()
   {
 
-    goatScript = transform.GetComponentInParent<Gorrila>();
+    gorrilaScript = transform.GetComponentInParent<Gorrila>();
 
     // 1 is a full bar; each hurdle removes 0.2.
     healthVal = 1;

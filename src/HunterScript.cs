@@ -100,12 +100,12 @@ public class HunterScript : MonoBehaviour
       {
         for (int i = 0; i < hitColliders.Length; i++)
         {
-          float sqrDistToCenter = Vector3.Distance(hitColliders[i].gameObject.transform.position, gameObject.transform.position);
-          Debug.Log("dis_hunter" + sqrDistToCenter);
+          float distToCenter = Vector3.Distance(hitColliders[i].gameObject.transform.position, gameObject.transform.position);
+          Debug.Log("dis_hunter" + distToCenter);
 
 
           // Only distances under 11 start an attack, inside the 15-unit scan.
-          if (sqrDistToCenter < 11f)
+          if (distToCenter < 11f)
           {
             Debug.Log("Near");
             // One attack loop at a time, started by name so that "Far" can stop it.
