@@ -58,8 +58,7 @@ public class GorrilaCollisionScript : MonoBehaviour
       }
       healthVal = healthVal - 0.2f;
       // The y scale is set to 2 on every hit.
-      Vector3 healthVa = new Vector3(healthVal, 2, 1);
-      healthBar.transform.localScale = healthVa;
+      healthBar.transform.localScale = new Vector3(healthVal, 2, 1);
     }
     if (collision.collider.gameObject.tag == "guns" || collision.collider.gameObject.tag == "bomb")
     {

@@ -93,7 +93,7 @@ public void gameCalculation()
           else if (levelNo == 4 || levelNo == 9)
             i = 2;
           
-          Health_Increasing_Animals_name = Health_Increasing_Animals[i].tag.ToString();
+          Health_Increasing_Animals_name = Health_Increasing_Animals[i].tag;
 
           Blinking_Button.SetActive(true);
           Health_Increasing_Animals_bool = true;
